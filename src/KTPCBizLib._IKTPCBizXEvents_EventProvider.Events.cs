@@ -15,13 +15,11 @@ namespace KTPCBizLib
             remove { this.remove_EventAddinCall(value); }
         }
 
-
         event _IKTPCBizXEvents_EventCallTerminateEventHandler _IKTPCBizXEvents_Event.EventCallTerminate
         {
             add { this.add_EventCallTerminate(value); }
             remove { this.remove_EventCallTerminate(value); }
         }
-
 
         event _IKTPCBizXEvents_EventChangePasswdEventHandler _IKTPCBizXEvents_Event.EventChangePasswd
         {
@@ -29,13 +27,11 @@ namespace KTPCBizLib
             remove { this.remove_EventChangePasswd(value); }
         }
 
-
         event _IKTPCBizXEvents_EventCIDEventHandler _IKTPCBizXEvents_Event.EventCID
         {
             add { this.add_EventCID(value); }
             remove { this.remove_EventCID(value); }
         }
-
 
         event _IKTPCBizXEvents_EventCONEventHandler _IKTPCBizXEvents_Event.EventCON
         {
@@ -43,13 +39,11 @@ namespace KTPCBizLib
             remove { this.remove_EventCON(value); }
         }
 
-
         event _IKTPCBizXEvents_EventConnectEventHandler _IKTPCBizXEvents_Event.EventConnect
         {
             add { this.add_EventConnect(value); }
             remove { this.remove_EventConnect(value); }
         }
-
 
         event _IKTPCBizXEvents_EventCTCEventHandler _IKTPCBizXEvents_Event.EventCTC
         {
@@ -57,13 +51,11 @@ namespace KTPCBizLib
             remove { this.remove_EventCTC(value); }
         }
 
-
         event _IKTPCBizXEvents_EventFaxRecvEventHandler _IKTPCBizXEvents_Event.EventFaxRecv
         {
             add { this.add_EventFaxRecv(value); }
             remove { this.remove_EventFaxRecv(value); }
         }
-
 
         event _IKTPCBizXEvents_EventFaxRecvDetailEventHandler _IKTPCBizXEvents_Event.EventFaxRecvDetail
         {
@@ -71,13 +63,11 @@ namespace KTPCBizLib
             remove { this.remove_EventFaxRecvDetail(value); }
         }
 
-
         event _IKTPCBizXEvents_EventFaxSendDetailEventHandler _IKTPCBizXEvents_Event.EventFaxSendDetail
         {
             add { this.add_EventFaxSendDetail(value); }
             remove { this.remove_EventFaxSendDetail(value); }
         }
-
 
         event _IKTPCBizXEvents_EventLoginEventHandler _IKTPCBizXEvents_Event.EventLogin
         {
@@ -85,13 +75,11 @@ namespace KTPCBizLib
             remove { this.remove_EventLogin(value); }
         }
 
-
         event _IKTPCBizXEvents_EventMMSEventHandler _IKTPCBizXEvents_Event.EventMMS
         {
             add { this.add_EventMMS(value); }
             remove { this.remove_EventMMS(value); }
         }
-
 
         event _IKTPCBizXEvents_EventSMSEventHandler _IKTPCBizXEvents_Event.EventSMS
         {
@@ -99,20 +87,17 @@ namespace KTPCBizLib
             remove { this.remove_EventSMS(value); }
         }
 
-
         event _IKTPCBizXEvents_EventSyncAddressDataEventHandler _IKTPCBizXEvents_Event.EventSyncAddressData
         {
             add { this.add_EventSyncAddressData(value); }
             remove { this.remove_EventSyncAddressData(value); }
         }
 
-
         event _IKTPCBizXEvents_EventSyncAddressGroupEventHandler _IKTPCBizXEvents_Event.EventSyncAddressGroup
         {
             add { this.add_EventSyncAddressGroup(value); }
             remove { this.remove_EventSyncAddressGroup(value); }
         }
-
 
         event _IKTPCBizXEvents_EventSyncCallMemoEventHandler _IKTPCBizXEvents_Event.EventSyncCallMemo
         {
