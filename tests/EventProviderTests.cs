@@ -26,7 +26,7 @@ namespace KTPCBizLib.Tests
         }
 
         // Does the runtime's part: creates the provider that the event interface names.
-        private _IKTPCBizXEvents_Event Subscribe(object container)
+        private _IKTPCBizXEvents_Event CreateProvider(object container)
         {
             ComEventInterfaceAttribute attribute = (ComEventInterfaceAttribute)Attribute.GetCustomAttribute(
                 typeof(_IKTPCBizXEvents_Event), typeof(ComEventInterfaceAttribute));
@@ -43,7 +43,7 @@ namespace KTPCBizLib.Tests
         [Fact]
         public void EachEventReachesOnlyItsOwnHandlerWithTheRaisedArguments()
         {
-            _IKTPCBizXEvents_Event events = this.Subscribe(this.component);
+            _IKTPCBizXEvents_Event events = this.CreateProvider(this.component);
             events.EventAddinCall += (n, s) => this.Hear("AddinCall " + n + s);
             events.EventCallTerminate += (a, b, n) => this.Hear("CallTerminate " + a + b + n);
             events.EventChangePasswd += s => this.Hear("ChangePasswd " + s);
@@ -91,7 +91,7 @@ namespace KTPCBizLib.Tests
         [Fact]
         public void RemovingEndsOneRegistrationOfThatHandlerOnly()
         {
-            _IKTPCBizXEvents_Event events = this.Subscribe(this.component);
+            _IKTPCBizXEvents_Event events = this.CreateProvider(this.component);
             _IKTPCBizXEvents_EventCIDEventHandler first = (a, b, n) => this.Hear("first");
             _IKTPCBizXEvents_EventCIDEventHandler twice = (a, b, n) => this.Hear("twice");
             events.EventCID += first;
@@ -113,7 +113,7 @@ namespace KTPCBizLib.Tests
         [Fact]
         public void SubscribingAfterTheLastRemovalLooksTheConnectionPointUpAgain()
         {
-            _IKTPCBizXEvents_Event events = this.Subscribe(this.component);
+            _IKTPCBizXEvents_Event events = this.CreateProvider(this.component);
             _IKTPCBizXEvents_EventLoginEventHandler handler = n => this.Hear("Login " + n);
             events.EventLogin += handler;
             events.EventLogin -= handler;
@@ -127,7 +127,7 @@ namespace KTPCBizLib.Tests
         [Fact]
         public void DisposeEndsEverySubscription()
         {
-            _IKTPCBizXEvents_Event events = this.Subscribe(this.component);
+            _IKTPCBizXEvents_Event events = this.CreateProvider(this.component);
             events.EventLogin += n => this.Hear("Login");
             events.EventSMS += (a, b, c) => this.Hear("SMS");
             events.EventSMS += (a, b, c) => this.Hear("SMS again");
@@ -143,14 +143,14 @@ namespace KTPCBizLib.Tests
         [Fact]
         public void AContainerWithoutConnectionPointsFailsInTheConstructor()
         {
-            TargetInvocationException error = Assert.Throws<TargetInvocationException>(() => this.Subscribe(new object()));
+            TargetInvocationException error = Assert.Throws<TargetInvocationException>(() => this.CreateProvider(new object()));
             Assert.IsType<InvalidCastException>(error.InnerException);
         }
 
         [Fact]
         public void AFailedLookupSubscribesNothingAndTheNextSubscriptionTriesAgain()
         {
-            _IKTPCBizXEvents_Event events = this.Subscribe(new FailingOnceContainer(this.component));
+            _IKTPCBizXEvents_Event events = this.CreateProvider(new FailingOnceContainer(this.component));
 
             Assert.Throws<COMException>(() => events.EventConnect += n => this.Hear("refused"));
             events.EventConnect += n => this.Hear("Connect " + n);
