@@ -35,8 +35,7 @@ namespace KTPCBizLib
         /// </summary>
         public _IKTPCBizXEvents_EventProvider(object container)
         {
-            IConnectionPointContainer ipcp = (IConnectionPointContainer)container;
-            this.m_ConnectionPointContainer = ipcp;
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)container;
         }
 
         public void Dispose()
