@@ -68,7 +68,7 @@ namespace KTPCBizLib
             // this ID, arrives as an exception. The fields then stay as they were, and the next
             // add call tries again.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref dest, out ipcp);
-            this.m_ConnectionPoint = (IConnectionPoint)ipcp;
+            this.m_ConnectionPoint = ipcp;
             // A fresh list is made on each Init because the last removal sets the list to null.
             this.m_aEventSinkHelpers = new ArrayList();
         }
