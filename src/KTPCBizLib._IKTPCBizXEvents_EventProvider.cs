@@ -55,20 +55,19 @@ namespace KTPCBizLib
         /// </summary>
         private void Init()
         {
-            IConnectionPoint ipcp = null;
-            Guid dest;
+            IConnectionPoint connectionPoint = null;
             // These 16 bytes are the interface ID whose connection point is requested. The
             // Guid(byte[]) constructor reads the first three groups in little-endian order, so the
             // bytes do not appear in the order of the usual text form.
-            dest = new Guid(new byte[] {
+            Guid iid = new Guid(new byte[] {
                 0xfe, 0x62, 0xb0, 0x32, 0x69, 0x4e, 0x38, 0x47, 0xbc, 0x0a, 0x7b, 0xb4, 0xfe, 0x27,
                 0x7c, 0x92 });
             // FindConnectionPoint takes the ID by ref, hence the local. Through the ComTypes
             // declaration a failing HRESULT, such as the container having no connection point for
             // this ID, arrives as an exception. The fields then stay as they were, and the next
             // add call tries again.
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref dest, out ipcp);
-            this.m_ConnectionPoint = ipcp;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out connectionPoint);
+            this.m_ConnectionPoint = connectionPoint;
             // A fresh list is made on each Init because the last removal sets the list to null.
             this.m_aEventSinkHelpers = new ArrayList();
         }
